@@ -32,10 +32,6 @@ namespace ExtractPowerPointSlides
             var targetFolderPath = args[1];
             var tempFolderPath = args[2];
             var imageType = args[3];
-            // Convert.ToInt16 throws on non-numeric or out-of-range text; this sits outside any
-            // try, so a bad size ends the tool with no report file.
-            var width = Convert.ToInt16(args[4]);
-            var height = Convert.ToInt16(args[5]);
             var outputFilePath = args[6];
 
             // result to print
@@ -46,6 +42,8 @@ namespace ExtractPowerPointSlides
                 // Success is set before the export runs, so if ExportSlides throws, the catch
                 // below resets it to false and Slides stays null.
                 result.Success = true;
+                var width = Convert.ToInt16(args[4]);
+                var height = Convert.ToInt16(args[5]);
                 result.Slides = PowerPointUtilities.PowerPointUtilities.ExportSlides(powerPointFilePath, targetFolderPath, tempFolderPath, imageType, width, height);
             }
             catch (Exception ex)
